@@ -117,11 +117,11 @@ public class Player_Movement : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.R))
         {
-            // Clears every saved key, including Complete, but the in-memory complete flag stays
-            // set until the next Start.
+            // Clears every saved key, including Complete, and the in-memory complete flag with it.
             PlayerPrefs.DeleteAll();
             bestDistanceText.text = "Best:";
             bestDistance = 0;
+            complete = 0;
             bestStreak = 0;
         }
         if (Input.GetKey(KeyCode.Escape))
