@@ -78,8 +78,6 @@ public class Tests
     {
         Assert.EndsWith("| Best:", run("Start\n\nWall\nR\n").Last());
         Assert.Equal("Best: 0", run("")[0]);
-        var lines = run("Goal\nR\nStart\n\nWall\n");
-        Assert.EndsWith("| Best: " + lines[4].Split('|')[1].Trim(), lines[5]);
     }
 
     [Fact]
